@@ -6,6 +6,8 @@ public partial class DoorOpenControllerAnimation : MonoBehaviour
 {
     public Transform Door;
     public GameObject settingGirl;
+    public Vector3 doorOpenEndValue;
+    public Vector3 doorCloseEndValue;
     public void enableAnimator()
     {
         // Turns on the Animator on this object so its animation starts from here.

@@ -154,6 +154,8 @@ public class GameManager : MonoBehaviour
 
         colliding = false;
         levelCompletionSlider.value = 0;
+        // ParkCollision fills child 1 of the "slider" object, so that is the progress to clear.
+        GameObject.FindGameObjectWithTag("slider").transform.GetChild(1).GetComponent<Image>().fillAmount = 0;
         currentLevel.gameObject.GetComponent<NextLevelActivator>().setActivateNextLevel();
 
     }

@@ -16,6 +16,7 @@ public class LevelManager : MonoBehaviour
        
         // Overwrites currentLevel with the saved progress each time this object awakes.
         LevelPrefLoad();      
+        CashPrefLoad();
         perLevelsStarsPrefLoad();
     }
 
@@ -37,7 +38,7 @@ public class LevelManager : MonoBehaviour
         if (!PlayerPrefs.HasKey("cashParking"))
         {
             cash = 499;
-            PlayerPrefs.SetInt("cashParking", currentLevel);
+            PlayerPrefs.SetInt("cashParking", cash);
         }
         else
         {
