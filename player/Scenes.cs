@@ -103,6 +103,7 @@ public static class Scenes
         Button("pause", hud, gm.pauseBtnHandler, () => pause.SetActive(true));
         Button("resume", pause.transform, gm.resumeBtnHanlder, () => pause.SetActive(false));
         Button("restart", pause.transform, gm.restartLevel);
+        Button("mainMenu", pause.transform, gm.mainmenuBtnHanlder);
 
         Transform completion = Element("LevelCompeltion").transform;
         gm.bestTimeLevelCompletion = Label("bestTime", completion);

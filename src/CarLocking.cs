@@ -26,15 +26,19 @@ public class CarLocking : MonoBehaviour
     {
         
         // Runs on every activation, so the UI's lock state follows whichever car is shown.
-        if (isLocked == 1)
+        // uIManager is null when Awake found no UIManager.
+        if (uIManager != null)
         {
-            print("car is locked" + gameObject.name);
-            uIManager.SendMessage("carLocked_");
-        }
-        else
-        {
-            uIManager.SendMessage("carUnlocked");
-            print("car is unlocked");
+            if (isLocked == 1)
+            {
+                print("car is locked" + gameObject.name);
+                uIManager.SendMessage("carLocked_");
+            }
+            else
+            {
+                uIManager.SendMessage("carUnlocked");
+                print("car is unlocked");
+            }
         }
     }
 

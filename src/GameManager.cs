@@ -122,6 +122,7 @@ public class GameManager : MonoBehaviour
     public void mainmenuBtnHanlder()
     {
         SceneManager.LoadSceneAsync("Car Selection");
+        Time.timeScale = 1;
     }
 
     public void resumeBtnHanlder()
@@ -134,8 +135,8 @@ public class GameManager : MonoBehaviour
         
        
         AdManager.instance.showad();
-        // timeScale 0 freezes deltaTime, so the timer and physics stop until resumeBtnHanlder or
-        // restartLevel sets it back to 1.
+        // timeScale 0 freezes deltaTime, so the timer and physics stop until resumeBtnHanlder,
+        // restartLevel or mainmenuBtnHanlder sets it back to 1.
         Time.timeScale = 0;
     }
 

@@ -95,6 +95,12 @@ public class GameTests
         Play("click previous");
         Assert.True(Shown("play"));
         Assert.False(Shown("lockPanel"));
+        // A car shown in a scene without a UIManager.
+        Play("click play");
+        GameObject levels = Program.Find("Levels");
+        levels.SetActive(false);
+        levels.AddComponent<CarLocking>().carName = "Sedan";
+        Assert.DoesNotContain("Error", Printed(() => levels.SetActive(true)));
     }
 
     [Fact]
@@ -358,6 +364,8 @@ public class GameTests
         Assert.Equal("6", Text("level"));
         Play("stay bay Sedan 4", "click mainMenu");
         Assert.True(Shown("UIManager"));
+        Play("click play", "click pause", "click mainMenu");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
