@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour
     private float secondsCount;
     private int minuteCount;
     private int hourCount;
-    public static bool isGameCompleted;
+    public static bool isLevelInProgress;
     public string carName;
     public GameObject nextLevelBtn;
     public DataSerlization dataSerlization;
@@ -60,9 +60,8 @@ public class GameManager : MonoBehaviour
         {
             RCC.SetMobileController(RCC_Settings.MobileController.TouchScreen);
         }
-        // Despite the name, true means the level is in progress; the timer runs only while it is
-        // true.
-        isGameCompleted = true;
+        // The timer runs only while the level is in progress.
+        isLevelInProgress = true;
         //current Level setting
         CurrentLevel.text = (LevelManager.currentLevel + 1).ToString();
 
@@ -79,7 +78,7 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(isGameCompleted)
+        if(isLevelInProgress)
         {
             UpdateTimerUI();
         }
@@ -182,7 +181,7 @@ public class GameManager : MonoBehaviour
         print("level completed");
         // Reads the timer before stopping it. The rating below uses the same counts.
         bestTimeLevelCompletion.text = hourCount + ":" + minuteCount + ":" + (int)secondsCount + "";
-        isGameCompleted = false;
+        isLevelInProgress = false;
         DoozyUI.UIManager.ShowUiElement("LevelCompeltion", "CarParking");
         ratingCalculation();
         levelDataSetting();
