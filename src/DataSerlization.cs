@@ -19,7 +19,6 @@ public class DataSerlization : MonoBehaviour
 
     void Start()
     {
-        BestTime bestTimeToBeat = new BestTime();
         
     }
 

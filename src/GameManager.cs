@@ -216,21 +216,21 @@ public class GameManager : MonoBehaviour
     void ratingCalculation()
     {
 
-        BestTime bestTimeToBeat = new BestTime();
-        bestTimeToBeat.second = secondsCount;
-        bestTimeToBeat.mints = minuteCount;
-        bestTimeToBeat.hours = hourCount;
+        BestTime completionTime = new BestTime();
+        completionTime.second = secondsCount;
+        completionTime.mints = minuteCount;
+        completionTime.hours = hourCount;
 
         // For example, 1 minute 25.4 seconds becomes 85.4, compared with each target in seconds.
         // Slower than t3 earns no stars and saves nothing.
-        float timeTOBeat = SecondsConverter(bestTimeToBeat);
+        float completionSeconds = SecondsConverter(completionTime);
         float t1 = SecondsConverter(dataSerlization.GameBestTime[LevelManager.currentLevel]);
         float t2 = SecondsConverter(dataSerlization.SeconBestTime[LevelManager.currentLevel]);
         float t3 = SecondsConverter(dataSerlization.thirdBestTime[LevelManager.currentLevel]);
 
 
 
-        if (timeTOBeat <= t1)
+        if (completionSeconds <= t1)
         {
             starActivate(3);
             LevelManager.perLevelStarsList[LevelManager.currentLevel] = 3;
@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour
            
             perLevelsStarsPrefSave();
         }
-        else if (timeTOBeat <= t2)
+        else if (completionSeconds <= t2)
         {
             starActivate(2);
             LevelManager.perLevelStarsList[LevelManager.currentLevel] = 2;
@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
             print("it was two star completion time");
 
         }
-        else if (timeTOBeat <= t3)
+        else if (completionSeconds <= t3)
         {
             starActivate(1);
             LevelManager.perLevelStarsList[LevelManager.currentLevel] = 1;
