@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class CharacterIK : MonoBehaviour
 {
-    float leftFootPositionWeight = 1f;
-    float leftFootRotationWeight = 1f;
+    float positionWeight = 1f;
+    float rotationWeight = 1f;
     public Transform leftFootObj;
     public Transform rightFootobj;
     public Transform lefthandPos;
@@ -26,28 +26,28 @@ public class CharacterIK : MonoBehaviour
     void OnAnimatorIK(int layerIndex)
     {
 
-        // All four goals use the two left-foot weights, both 1, so the targets fully replace the
+        // All four goals use the same two weights, both 1, so the targets fully replace the
         // animated pose. At weight 0 the position and rotation calls below would have no effect.
-        animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, leftFootPositionWeight);
-        animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, leftFootRotationWeight);
+        animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, positionWeight);
+        animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, rotationWeight);
 
         animator.SetIKPosition(AvatarIKGoal.LeftFoot, leftFootObj.position);
         animator.SetIKRotation(AvatarIKGoal.LeftFoot, leftFootObj.rotation);
 
-        animator.SetIKPositionWeight(AvatarIKGoal.RightFoot, leftFootPositionWeight);
-        animator.SetIKRotationWeight(AvatarIKGoal.RightFoot, leftFootRotationWeight);
+        animator.SetIKPositionWeight(AvatarIKGoal.RightFoot, positionWeight);
+        animator.SetIKRotationWeight(AvatarIKGoal.RightFoot, rotationWeight);
 
         animator.SetIKPosition(AvatarIKGoal.RightFoot, rightFootobj.position);
         animator.SetIKRotation(AvatarIKGoal.RightFoot, rightFootobj.rotation);
 
-        animator.SetIKPositionWeight(AvatarIKGoal.RightHand, leftFootPositionWeight);
-        animator.SetIKRotationWeight(AvatarIKGoal.RightHand, leftFootRotationWeight);
+        animator.SetIKPositionWeight(AvatarIKGoal.RightHand, positionWeight);
+        animator.SetIKRotationWeight(AvatarIKGoal.RightHand, rotationWeight);
 
         animator.SetIKPosition(AvatarIKGoal.RightHand, rightHandPos.position);
         animator.SetIKRotation(AvatarIKGoal.RightHand, rightHandPos.rotation);
 
-        animator.SetIKPositionWeight(AvatarIKGoal.LeftHand, leftFootPositionWeight);
-        animator.SetIKRotationWeight(AvatarIKGoal.LeftHand, leftFootRotationWeight);
+        animator.SetIKPositionWeight(AvatarIKGoal.LeftHand, positionWeight);
+        animator.SetIKRotationWeight(AvatarIKGoal.LeftHand, rotationWeight);
 
         animator.SetIKPosition(AvatarIKGoal.LeftHand, lefthandPos.position);
         animator.SetIKRotation(AvatarIKGoal.LeftHand, lefthandPos.rotation);
